@@ -47,6 +47,7 @@ public class ComicIntroController : MonoBehaviour
         {
             audioSource.clip = backgroundMusic;
             audioSource.loop = true;
+            audioSource.Play();
         }
     }
 
@@ -161,7 +162,7 @@ public class ComicIntroController : MonoBehaviour
         {
             yield return new WaitForSeconds(panelDisplayTime);
 
-            if (i < comicPanels.Length - 1)
+            if (currentPanelIndex < comicPanels.Length - 1)
             {
                 if (!isTransitioning)
                 {
