@@ -8,6 +8,14 @@ public class LevelTests
 {
     static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
 
+    static void PlayerDiesAndTheLevelIsLost()
+    {
+        Find<PlayerController>().ModifyHealth(-100f);
+        Do("wait 0.05");
+        Assert.True(Shown("LoseText"));
+        Assert.Equal(0f, Time.timeScale);
+    }
+
     [Fact]
     public void LevelOneRunsItsTimedEventsAndPausesAtSixtySeconds()
     {
@@ -29,10 +37,7 @@ public class LevelTests
 
         Host.Boot(3);
         Do("wait 1");
-        Find<PlayerController>().ModifyHealth(-100f);
-        Do("wait 0.05");
-        Assert.True(Shown("LoseText"));
-        Assert.Equal(0f, Time.timeScale);
+        PlayerDiesAndTheLevelIsLost();
     }
 
     [Fact]
@@ -40,10 +45,7 @@ public class LevelTests
     {
         Host.Boot(4);
         Do("wait 2");
-        Find<PlayerController>().ModifyHealth(-100f);
-        Do("wait 0.05");
-        Assert.True(Shown("LoseText"));
-        Assert.Equal(0f, Time.timeScale);
+        PlayerDiesAndTheLevelIsLost();
 
         Do("press ResetButton", "wait 0.05");
         Assert.Equal("Level2", SceneName);
@@ -126,9 +128,7 @@ public class LevelTests
         Host.Boot(5);
         Do("wait 2.5");
         Assert.Equal("00:02", Text("TimerText"));
-        Find<PlayerController>().ModifyHealth(-100f);
-        Do("wait 0.05");
-        Assert.True(Shown("LoseText"));
+        PlayerDiesAndTheLevelIsLost();
         Do("wait 2");
         Assert.Equal("00:02", Text("TimerText"));
     }
