@@ -45,6 +45,8 @@ public class DialogueManager : MonoBehaviour
         }
         else
         {
+            // A sentence that finished typing on its own still has its auto-advance pending.
+            StopAllCoroutines();
             index++;
             if (index < sentences.Length)
             {

@@ -23,6 +23,7 @@ public class Level_1Manager : MonoBehaviour
     public Text loseText;
 
     private float startTime;
+    private bool thirdEventDone;
 
     private void Start()
     {
@@ -124,9 +125,10 @@ public class Level_1Manager : MonoBehaviour
             timerText.gameObject.SetActive(true);
         }
 
-        // Third event after 60 seconds
-        if (timeElapsed >= 60f)
+        // Third event after 60 seconds, once: Update keeps calling this while paused
+        if (timeElapsed >= 60f && !thirdEventDone)
         {
+           thirdEventDone = true;
            // At 60 seconds the dialogue jumps to index 6 and the game pauses, before a default 300
            // second countdown ends.
            dialogueManager.index = 6;

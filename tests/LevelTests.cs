@@ -34,6 +34,9 @@ public class LevelTests
         Do("wait 0.3");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(6, Find<DialogueManager>().index);
+        // The event fires once: Next still moves the dialogue on while paused.
+        Do("press NextButton", "wait 0.1");
+        Assert.Equal(7, Find<DialogueManager>().index);
 
         Host.Boot(3);
         Do("wait 1");
@@ -79,6 +82,13 @@ public class LevelTests
         Assert.Equal(4, dialogue.index);
         Assert.False(Shown("DialogueText"));
         Assert.Single(Named("EnemySpawner_2"));
+
+        // Next during the pause after a sentence typed out on its own cancels that auto-advance.
+        Host.Boot(3);
+        dialogue = Find<DialogueManager>();
+        Do("wait 0.8", "press NextButton", "wait 2.2");
+        Assert.Equal(1, dialogue.index);
+        Assert.Equal(dialogue.sentences[1], dialogue.dialogueText.text);
     }
 
     [Fact]
