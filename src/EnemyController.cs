@@ -53,7 +53,6 @@ public class EnemyController : MonoBehaviour
     private void Patrol()
     {
         // Step in a random direction
-        Vector3 moveDirection = initialPosition;
         Vector3 randomDirection = new Vector3(Random.Range(-1f, 1f), 0, Random.Range(-1f, 1f)).normalized;
 
         Vector3 targetPosition = transform.position + new Vector3(Mathf.Round(randomDirection.x), Mathf.Round(randomDirection.y), 0) * tileSize;

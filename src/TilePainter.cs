@@ -34,9 +34,6 @@ public class TilePainter : MonoBehaviour
 
     private void Update()
     {
-        Vector3 mousePos = cam.ScreenToWorldPoint(Input.mousePosition);
-        mousePos.z = 0f;
-
         // Clicks over UI elements are ignored so menu buttons do not also fire a bubble.
         if (Input.GetMouseButtonDown(0) && Time.time >= lastShootTime + shootCooldown && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
         {
@@ -59,7 +56,6 @@ public class TilePainter : MonoBehaviour
     private System.Collections.IEnumerator MoveAndGrowBubble(GameObject bubble, Vector3 targetPosition)
     {
         float elapsedTime = 0f;
-        Vector3 initialScale = bubble.transform.localScale;
         // The bubble moves at constant speed for bubbleLifetime seconds and can pass beyond the
         // mouse point; 2 speed times 2 seconds gives about 4 units.
         Vector3 direction = (targetPosition - bubble.transform.position).normalized;

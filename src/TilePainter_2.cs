@@ -30,9 +30,6 @@ public class TilePainter_2 : MonoBehaviour
 
     void Update()
     {
-        Vector3 mouseWorldPos = cam.ScreenToWorldPoint(Input.mousePosition);
-        mouseWorldPos.z = 0;
-
         // 如果鼠标左键按下且冷却时间已到，则射击
         if (Input.GetMouseButtonDown(0) && Time.time >= lastShootTime + shootCooldown && !EventSystem.current.IsPointerOverGameObject())
         {
@@ -55,7 +52,6 @@ public class TilePainter_2 : MonoBehaviour
     IEnumerator MoveAndGrowBubble(GameObject bubble, Vector3 targetPosition)
     {
         float elapsedTime = 0f;
-        Vector3 originalScale = bubble.transform.localScale;
         // The direction is fixed at launch. If the click lands exactly on the shooter, normalized
         // returns zero and the bubble stays in place.
         Vector3 direction = (targetPosition - bubble.transform.position).normalized;
