@@ -43,10 +43,8 @@ public class EnemySpawner : MonoBehaviour
         {
             enemyGroup = Instantiate(enemyGroupPrefab2, transform.position, Quaternion.identity);
         }   
-        {
-            // Activated explicitly so the group runs even if the prefab was saved inactive.
-            enemyGroup.SetActive(true);
-        }
+        // Activated explicitly so the group runs even if the prefab was saved inactive.
+        enemyGroup.SetActive(true);
         
 
         // Toggle the flag for the next spawn
